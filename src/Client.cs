@@ -101,7 +101,7 @@ namespace RocketMode
                 }
 
                 //Get Player Camera rotation
-                Vector3 plycamrot = Function.Call<Vector3>((Hash)Hash.GET_GAMEPLAY_CAM_ROT);
+                Vector3 plycamrot = Function.Call<Vector3>(Hash.GET_GAMEPLAY_CAM_ROT);
 
                 //Calculate Velocity Direction based on Player Camera rotation
                 var vx = float.Parse((Math.Cos(plycamrot.X * Math.PI / 180) * Math.Cos((plycamrot.Z + 90f) * Math.PI / 180)).ToString());
