@@ -104,11 +104,11 @@ namespace RocketMode
                 Vector3 plycamrot = Function.Call<Vector3>(Hash.GET_GAMEPLAY_CAM_ROT);
 
                 //Calculate Velocity Direction based on Player Camera rotation
-                var vx = float.Parse((Math.Cos(plycamrot.X * Math.PI / 180) * Math.Cos((plycamrot.Z + 90f) * Math.PI / 180)).ToString());
                 // Pitch X and heading Z in degrees, heading offset by 90. The vector is unit
                 // length, e.g. pitch 0, heading 0 gives (0, 1, 0).
-                var vy = float.Parse((Math.Cos(plycamrot.X * Math.PI / 180) * Math.Sin((plycamrot.Z + 90f) * Math.PI / 180)).ToString());
-                var vz = float.Parse((Math.Sin(plycamrot.X * Math.PI / 180)).ToString());
+                var vx = (float)(Math.Cos(plycamrot.X * Math.PI / 180) * Math.Cos((plycamrot.Z + 90f) * Math.PI / 180));
+                var vy = (float)(Math.Cos(plycamrot.X * Math.PI / 180) * Math.Sin((plycamrot.Z + 90f) * Math.PI / 180));
+                var vz = (float)Math.Sin(plycamrot.X * Math.PI / 180);
                 velDirection = new Vector3(vx, vy, vz);
 
                 //Apply calculated Velocity to Player
