@@ -30,7 +30,7 @@ namespace RocketMode
         private System.Drawing.PointF txtPos = new System.Drawing.PointF(300, 300);
         private float txtScale = 0.3f;
 
-        private Single baseVelZSpeed = 10f;
+        private Single baseSpeed = 10f;
         private float multBaseSpeed = 100f;
 
         private Vector3 velDirection = Vector3.Zero;
@@ -84,20 +84,20 @@ namespace RocketMode
                 }
 
                 //Increase/Decrease speed
-                Single velzspeed = baseVelZSpeed;
+                Single speed = baseSpeed;
                 // Speed modifiers apply in order add, halve, multiply: with all three held, (10 +
                 // 10) * 0.5 * 100 = 1000.
                 if (Game.IsControlPressed(0, (Control)unchecked((int)0x8FD015D8) /* control_frontend_lt */))
                 {
-                    velzspeed += baseVelZSpeed;
+                    speed += baseSpeed;
                 }
                 if (Game.IsControlPressed(0, (Control)(-763919645)))
                 {
-                    velzspeed *= .5f;
+                    speed *= .5f;
                 }
                 if(Game.IsControlPressed(0, (Control)130948705 /* control_mp_ped_speed */))
                 {
-                    velzspeed *= multBaseSpeed;
+                    speed *= multBaseSpeed;
                 }
 
                 //Get Player Camera rotation
@@ -112,7 +112,7 @@ namespace RocketMode
                 velDirection = new Vector3(vx, vy, vz);
 
                 //Apply calculated Velocity to Player
-                Game.Player.Character.Velocity = velDirection * velzspeed;
+                Game.Player.Character.Velocity = velDirection * speed;
 
                 //Apply Player Cam rotation to Player to make camera follow player while moving
                 Game.Player.Character.Rotation = plycamrot;
